@@ -47,7 +47,7 @@ public class BonusDisplay : MonoBehaviour
 			day.enabled = true;
 			countNum.enabled = true;
 			//今回取得ボーナス以外のチェックマーク表示
-			SetCheckMark (_dayNum);
+			SetCheckMark (_dayNum - 1);
 		}
 	}
 	

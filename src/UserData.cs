@@ -95,9 +95,9 @@ public class UserData : MonoBehaviour {
 				PreviewLabs.PlayerPrefs.Flush();
 			}
 
-			// Written after the branch so a save is upgraded only once. This PreviewLabs write is
-			// not flushed on the version 0 path.
+			// Written and flushed after the branch so a save is upgraded only once.
 			PreviewLabs.PlayerPrefs.SetInt("Version", _version);
+			PreviewLabs.PlayerPrefs.Flush();
 		}
 		
 		//文字列・整数データ
