@@ -70,21 +70,26 @@ public class PlayTests
 	static readonly string[] Kinds = { "maguro", "wasabi", "tamago", "ebi", "anago", "sarmon", "kani", "ikura", "ootoro" };
 	static readonly int[] Points = { 1, 0, 1, 2, 2, 3, 5, 10, 30 };
 
-	/// <summary>Taps a sushi of that kind (any but the wasabi when null) with no other near it, tapping the others meanwhile.</summary>
-	static string TapAlone(Session s, string kind = null)
+	/// <summary>Waits for a sushi of that kind (any but the wasabi when null) with no other near it, tapping the others meanwhile when asked.</summary>
+	internal static (string kind, int x, int y) Lone(Session s, string kind = null, bool tapOthers = false)
 	{
 		for (int i = 0; i < 400; i++)
 		{
 			var all = Round.Sushi(s);
 			var alone = all.Where(o => o.x > 60 && o.x < 900 && o.y > 60 && o.y < 580 && all.Count(p => Math.Abs(p.x - o.x) < 130 && Math.Abs(p.y - o.y) < 130) == 1).ToList();
-			foreach (var o in alone.Where(o => kind == null ? o.kind != "wasabi" : o.kind == kind).Concat(alone.Where(o => o.kind != "wasabi")))
-			{
-				s.Do($"tap {o.x} {o.y}");
-				if (kind == null || o.kind == kind) return o.kind;
-			}
+			var hit = alone.FirstOrDefault(o => kind == null ? o.kind != "wasabi" : o.kind == kind);
+			if (hit.kind != null) return hit;
+			if (tapOthers) foreach (var o in alone.Where(o => o.kind != "wasabi")) s.Do($"tap {o.x} {o.y}");
 			s.Do("wait 0.05");
 		}
 		throw new Exception("no " + kind + " came");
+	}
+
+	static string TapAlone(Session s, string kind = null)
+	{
+		var o = Lone(s, kind, true);
+		s.Do($"tap {o.x} {o.y}");
+		return o.kind;
 	}
 
 	[Fact]
