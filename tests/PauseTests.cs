@@ -81,11 +81,11 @@ public class PauseTests
 			s.Do("click TestButton4", "click TestButton5", "click TestButton2");
 			Assert.False(s.Shows("itemicon_miso") || s.Shows("itemicon_hashi"));
 			Assert.True(s.Shows("itemicon_shoyu"));
-			var maguro = PlayTests.Lone(s, "maguro");
+			var maguro = Round.Lone(s, "maguro");
 			s.Do($"tap {maguro.x} {maguro.y}");
 			Assert.Equal(3, Round.Score(s));
 			s.Do("click TestButton2", "click TestButton5");
-			maguro = PlayTests.Lone(s, "maguro");
+			maguro = Round.Lone(s, "maguro");
 			s.Do($"tap {maguro.x + (maguro.x > 480 ? -100 : 100)} {maguro.y}");
 			Assert.Equal(4, Round.Score(s));
 			while (!s.Do("wait 0.1").Contains("08_buzzer")) { }

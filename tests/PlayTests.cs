@@ -70,28 +70,6 @@ public class PlayTests
 	static readonly string[] Kinds = { "maguro", "wasabi", "tamago", "ebi", "anago", "sarmon", "kani", "ikura", "ootoro" };
 	static readonly int[] Points = { 1, 0, 1, 2, 2, 3, 5, 10, 30 };
 
-	/// <summary>Waits for a sushi of that kind (any but the wasabi when null) with no other near it, tapping the others meanwhile when asked.</summary>
-	internal static (string kind, int x, int y) Lone(Session s, string kind = null, bool tapOthers = false)
-	{
-		for (int i = 0; i < 400; i++)
-		{
-			var all = Round.Sushi(s);
-			var alone = all.Where(o => o.x > 60 && o.x < 900 && o.y > 60 && o.y < 580 && all.Count(p => Math.Abs(p.x - o.x) < 130 && Math.Abs(p.y - o.y) < 130) == 1).ToList();
-			var hit = alone.FirstOrDefault(o => kind == null ? o.kind != "wasabi" : o.kind == kind);
-			if (hit.kind != null) return hit;
-			if (tapOthers) foreach (var o in alone.Where(o => o.kind != "wasabi")) s.Do($"tap {o.x} {o.y}");
-			s.Do("wait 0.05");
-		}
-		throw new Exception("no " + kind + " came");
-	}
-
-	static string TapAlone(Session s, string kind = null)
-	{
-		var o = Lone(s, kind, true);
-		s.Do($"tap {o.x} {o.y}");
-		return o.kind;
-	}
-
 	[Fact]
 	public void TapsScoreByKindCountCombosUnlockKindsAndTheWasabiEndsTheRound()
 	{
@@ -103,13 +81,13 @@ public class PlayTests
 			for (int tap = 1; tap <= 10; tap++)
 			{
 				int effects = s.Show().Count(o => o.sprite == "touch_effect");
-				string kind = TapAlone(s);
+				string kind = Round.TapAlone(s);
 				score += Points[Array.IndexOf(Kinds, kind)] + (tap == 10 ? 5 : 0);
 				Assert.Equal(score, Round.Score(s));
 				Assert.Equal(seen.Add(kind), s.Show().Count(o => o.sprite == "touch_effect") > effects);
 				Assert.Equal(tap == 10, s.Shows("combo_1") && s.Shows("combo_0"));
 			}
-			TapAlone(s, "wasabi");
+			Round.TapAlone(s, "wasabi");
 			Assert.Contains("SE play 10_wasabi", s.All.ToString());
 			Assert.False(s.Shows("gameover"));
 			Assert.Contains("SE play 11_gameover_01", s.Do("wait 0.8"));
@@ -163,7 +141,7 @@ public class PlayTests
 			s.Tap("item_shoyu");
 			Assert.True(s.Shows("itemicon_shoyu"));
 			int score = Round.Score(s);
-			TapAlone(s, "maguro");
+			Round.TapAlone(s, "maguro");
 			Assert.Equal(score + 2, Round.Score(s));
 			Round.Survive(s, 1.25);
 			Round.Until(s, "item_shoyu");
@@ -171,7 +149,7 @@ public class PlayTests
 			Round.Survive(s, 3);
 			Assert.False(s.Shows("itemicon_shoyu"));
 			score = Round.Score(s);
-			TapAlone(s, "maguro");
+			Round.TapAlone(s, "maguro");
 			Assert.Equal(score + 1, Round.Score(s));
 		}
 	}
@@ -185,7 +163,7 @@ public class PlayTests
 			Round.Until(s, "item_ocha");
 			s.Tap("item_ocha");
 			Assert.True(s.Shows("itemicon_ocha"));
-			TapAlone(s, "wasabi");
+			Round.TapAlone(s, "wasabi");
 			s.Do("wait 1");
 			Assert.Contains("SE play 16_item_effect_2", s.All.ToString());
 			Assert.False(s.Shows("gameover") || s.Shows("itemicon_ocha"));
@@ -214,13 +192,13 @@ public class PlayTests
 			Round.Start(s);
 			Round.Until(s, "item_hashi");
 			s.Tap("item_hashi");
-			for (int i = 0; i < 3; i++) TapAlone(s);
+			for (int i = 0; i < 3; i++) Round.TapAlone(s);
 			Assert.True(s.Shows("itemicon_hashi"));
 			while (!s.Do("wait 0.05").Contains("08_buzzer")) { }
 			Assert.False(s.Shows("itemicon_hashi") || s.Shows("circle_effect"));
 			for (int tap = 1; tap <= 10; tap++)
 			{
-				TapAlone(s);
+				Round.TapAlone(s);
 				Assert.Equal(tap == 10, s.Shows("combo_0"));
 			}
 		}
