@@ -95,4 +95,14 @@ public class PauseTests
 			Round.Until(s, "item_hashi");
 		}
 	}
+
+	[Fact]
+	public void TestModeBonusDaySetsNineThousandCoins()
+	{
+		using (var s = new Session(null, "TestMode=true"))
+		{
+			s.Do("wait 1.1", "tap 480 320", "click ItemButton", "wait 0.1");
+			Assert.Equal(9999, Round.Number(s, "coin"));
+		}
+	}
 }

@@ -47,7 +47,8 @@ public class ResultTests
 			Round.Play(s, 1);
 			s.Do("wait 4");
 			Assert.True(s.Shows("item_tutorial"));
-			Assert.Contains("Item", s.Do("click ItemTutorialShop"));
+			Assert.Contains("Item", s.Do("click ItemTutorialShop", "wait 0.1"));
+			Assert.True(s.Shows("item_description_hashi"));
 		}
 	}
 
