@@ -20,6 +20,7 @@ public class ResultTests
 			Assert.Equal((100 + score).ToString(), s.Stored("Coin"));
 			Assert.Equal(score.ToString(), s.Stored("HighScore"));
 			Assert.Equal("2", s.Stored("PlayCount"));
+			Assert.NotEqual("0,0,0,0,0,0,0,0,0", s.Stored("Gallery", "PlayerPrefs.txt"));
 			Assert.True(s.Shows("highscore_anim"));
 			s.Do("wait 1.5");
 			string all = s.All.ToString();
@@ -33,9 +34,26 @@ public class ResultTests
 			Assert.Contains("OpenURL https://play.google.com/store/apps/details?id=jp.example.TowerDefense", opened);
 			Assert.Contains("3\n2\n1\nGameStart", (s.Tap("btn_result_retry") + s.Do("wait 7")).Replace("\r", ""));
 			Round.Finish(s, 2);
-			s.Do("wait 3");
 			Assert.Equal("3", s.Stored("PlayCount"));
-			Assert.Contains("Title", s.Tap("btn_result_home"));
+		}
+	}
+
+	[Theory]
+	[InlineData("btn_result_item", "item_description_hashi")]
+	[InlineData("btn_result_gallery", "gallery_shadowkey")]
+	[InlineData("btn_result_home", "btn_start")]
+	public void ResultButtonsOpenTheirWindowsAfterTheCounting(string button, string shown)
+	{
+		using (var s = new Session(Session.PlayedSave(highScore: 100)))
+		{
+			Round.Play(s, 0);
+			s.Tap(button);
+			s.Do("wait 2");
+			Assert.False(s.Shows(shown));
+			s.Tap(button);
+			s.Do("wait 0.1");
+			Assert.True(s.Shows(shown));
+			Assert.False(s.Shows("game_bg"));
 		}
 	}
 
