@@ -17,11 +17,13 @@ namespace UnityEngine
 			}
 		}
 
-		public Vector3 ScreenToWorldPoint(Vector3 p)
+		public Vector3 ScreenToWorldPoint(Vector3 p) { return ScreenToWorld(p) + transform.position; }
+
+		/// <summary>A screen point (origin bottom left) in world units, for a camera at the origin.</summary>
+		public static Vector3 ScreenToWorld(Vector3 p)
 		{
-			Vector3 c = transform.position;
 			float half = Screen.height / 2f;
-			return new Vector3((p.x - Screen.width / 2f) / half + c.x, (p.y - half) / half + c.y, p.z + c.z);
+			return new Vector3((p.x - Screen.width / 2f) / half, (p.y - half) / half, p.z);
 		}
 
 		public Ray ScreenPointToRay(Vector3 p) { return new Ray(ScreenToWorldPoint(new Vector3(p.x, p.y, 0)), new Vector3(0, 0, 1)); }

@@ -45,12 +45,10 @@ namespace UnityEngine
 		public Transform transform { get; }
 		public string tag { get; set; } = "Untagged";
 
-		public GameObject(string name) : this(name, false) { Engine.Register(this); awake = true; }
-		internal GameObject(string name, bool unused)
-		{
-			this.name = name;
-			transform = new Transform { gameObject = this };
-		}
+		public GameObject(string name) : this() { this.name = name; Engine.Register(this); awake = true; }
+		GameObject() { transform = new Transform { gameObject = this }; }
+		/// <summary>An object outside the scene: a prefab asset, or a copy not yet activated.</summary>
+		internal static GameObject Detached(string name) { return new GameObject { name = name }; }
 
 		public GameObject gameObject { get { return this; } }
 		public bool activeSelf { get { return _active; } }
@@ -324,7 +322,8 @@ namespace UnityEngine
 
 		static GameObject Copy(GameObject s, Dictionary<Object, Object> map)
 		{
-			var g = new GameObject(s.name, false) { tag = s.tag };
+			var g = GameObject.Detached(s.name);
+			g.tag = s.tag;
 			if (!s.activeSelf) g.SetActive(false);
 			g.transform.localPosition = s.transform.localPosition;
 			g.transform.localScale = s.transform.localScale;

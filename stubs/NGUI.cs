@@ -16,8 +16,7 @@ public static class UICamera
 {
 	public static void Tap(Vector2 screenPosition)
 	{
-		var world = new Vector3((screenPosition.x - Screen.width / 2f) / (Screen.height / 2f), (screenPosition.y - Screen.height / 2f) / (Screen.height / 2f), 0);
-		var nearest = Collider.At(world).OrderBy(c => c.transform.position.z).FirstOrDefault();
+		var nearest = Collider.At(Camera.ScreenToWorld(screenPosition)).OrderBy(c => c.transform.position.z).FirstOrDefault();
 		if (nearest != null) Engine.Send(nearest.gameObject, "OnClick", null, false);
 	}
 }

@@ -45,7 +45,7 @@ namespace UnityEngine
 
 		static GameObject Build(XElement e, Transform parent, List<Tuple<Component, XAttribute>> fields)
 		{
-			var g = new GameObject((string)e.Attribute("name") ?? "GameObject", false);
+			var g = GameObject.Detached((string)e.Attribute("name") ?? "GameObject");
 			g.tag = (string)e.Attribute("tag") ?? g.tag;
 			if (e.Attribute("pos") != null) g.transform.localPosition = (Vector3)Parse(typeof(Vector3), (string)e.Attribute("pos"), null);
 			if (e.Attribute("scale") != null) g.transform.localScale = (Vector3)Parse(typeof(Vector3), (string)e.Attribute("scale"), null);
