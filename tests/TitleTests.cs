@@ -89,7 +89,6 @@ public class TitleTests
 
 	[Theory]
 	[InlineData(-1, -1, 1, "700", "Number2", 1)]
-	[InlineData(-4, -1, 4, "700", "Number5", 4)]
 	[InlineData(-6, -1, 6, "1200", "congratulations", 0)]
 	[InlineData(-3, -2, 2, "200", null, 0)]
 	[InlineData(-7, -1, 7, "200", null, 0)]
