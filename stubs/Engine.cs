@@ -165,7 +165,6 @@ namespace UnityEngine
 		}
 		public Transform GetChild(int index) { return children[index]; }
 		public int GetChildCount() { return children.Count; }
-		public int childCount { get { return children.Count; } }
 		public Transform Find(string childName) { return children.FirstOrDefault(c => c.name == childName); }
 	}
 
@@ -204,7 +203,7 @@ namespace UnityEngine
 		static readonly Dictionary<string, MethodInfo> methods = new Dictionary<string, MethodInfo>();
 		static readonly Dictionary<string, Type> types = new Dictionary<string, Type>();
 
-		public static int frame;
+		internal static int frame;
 		/// <summary>Where everything the game and the stand-ins print goes.</summary>
 		public static Action<string> Output = Console.WriteLine;
 		/// <summary>The host's input for the next frame, run after Start and before Update.</summary>
