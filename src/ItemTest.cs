@@ -49,6 +49,9 @@ public class ItemTest : MonoBehaviour {
 	
 	private void onbtn2() {
 		Debug.Log("onbtn2");
+		if(scoreManager == null) {
+			scoreManager = gameCore.GetComponent<ScoreManager>();
+		}
 		if(onbtn2Flag == true) {
 			scoreManager.ResetThreshold();
 			// Color clamps channels to 1 when drawn, so 255 acts as full white.
@@ -66,6 +69,9 @@ public class ItemTest : MonoBehaviour {
 	
 	private void onbtn3() {
 		Debug.Log("onbtn3");
+		if(scoreManager == null) {
+			scoreManager = gameCore.GetComponent<ScoreManager>();
+		}
 		scoreManager.LifeAddition();
 	}
 	
@@ -103,6 +109,9 @@ public class ItemTest : MonoBehaviour {
 	}
 	
 	void Update () {
+		if(scoreManager == null) {
+			scoreManager = gameCore.GetComponent<ScoreManager>();
+		}
 		// The label is checked every frame because defense can be cleared elsewhere.
 		if(scoreManager.Defense == true) {
 			onbtn1Label.color = new Color(1f, 0.2f, 0.2f, 255f);

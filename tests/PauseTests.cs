@@ -93,6 +93,16 @@ public class PauseTests
 			s.Do("click TestButton3");
 			Assert.False(s.Shows("batsu_red"));
 			Round.Until(s, "item_hashi");
+			while (!s.Shows("btn_result_retry")) s.Do("wait 1");
+			s.Do("wait 5");
+			s.Tap("btn_result_retry");
+			s.Do("wait 7", "click TestButton2");
+			maguro = Round.Lone(s, "maguro");
+			s.Do($"tap {maguro.x} {maguro.y}");
+			Assert.Equal(3, Round.Score(s));
+			while (!s.Do("wait 0.1").Contains("08_buzzer")) { }
+			s.Do("click TestButton3");
+			Assert.False(s.Shows("batsu_red"));
 		}
 	}
 
