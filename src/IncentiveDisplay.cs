@@ -14,6 +14,7 @@ public class IncentiveDisplay : MonoBehaviour
 	void OnShopButton()
 	{
 		GameState gameState = GameObject.Find ("GameState").GetComponent<GameState> ();
+		transform.parent.SendMessage ("RemoveScene");
 		gameState.ChangeWindowState ("Item");
 	}
 }

@@ -67,6 +67,11 @@ public class ResultTests
 			Assert.True(s.Shows("item_tutorial"));
 			Assert.Contains("Item", s.Do("click ItemTutorialShop", "wait 0.1"));
 			Assert.True(s.Shows("item_description_hashi"));
+			s.Tap("btn_back");
+			Round.Play(s, 1);
+			s.Do("wait 2");
+			Assert.Single(s.Tap("twitter").Split('\n'), l => l.StartsWith("Twitter post"));
+			Assert.Single(s.Show(), o => o.sprite == "wallpost_thanks");
 		}
 	}
 
