@@ -300,7 +300,7 @@ namespace UnityEngine
 			o.destroyed = true;
 		}
 
-		/// <summary>Deep-copies a GameObject tree; see shared/ENGINE.md (Instantiate).</summary>
+		/// <summary>Deep-copies a GameObject tree; see the README.</summary>
 		internal static GameObject Clone(GameObject original, Transform parent)
 		{
 			if (original == null) throw new ArgumentException("The Object you want to instantiate is null.");
@@ -407,7 +407,7 @@ namespace UnityEngine
 			if (inner != null && !inner.done) inner.waiters.Add(c);
 		}
 
-		/// <summary>Calls methodName on every component of g, whatever its access; see shared/ENGINE.md.</summary>
+		/// <summary>Calls methodName on every component of g, whatever its access; see the README.</summary>
 		internal static bool Send(GameObject g, string methodName, object arg, bool requireReceiver)
 		{
 			bool received = false;

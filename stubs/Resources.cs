@@ -1,5 +1,5 @@
 // Stand-in for the Unity engine (UnityEngine): Resources and its assets. A prefab is an XML file
-// (the format is in shared/RESOURCES.md), a level file a TextAsset, any other file a blank AudioClip.
+// (the format is in the README), a level file a TextAsset, any other file a blank AudioClip.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
