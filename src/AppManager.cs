@@ -140,8 +140,8 @@ public class AppManager : MonoBehaviour {
 		window.name = "WindowState";
 
 		if (Application.platform == RuntimePlatform.Android) {
-			// Screens of at most 320x480 get a manual height of 760, so NGUI draws the UI smaller.
-			if (Screen.width <= 320 && Screen.height <= 480) {
+			// Landscape screens of at most 480x320 get a manual height of 760, so NGUI draws the UI smaller.
+			if (Screen.width <= 480 && Screen.height <= 320) {
 				window.GetComponentInChildren<UIRoot>().manualHeight = 760;
 				UIHeight = 760;
 			}

@@ -19,7 +19,7 @@ public class GameState : MonoBehaviour {
 		if(Application.platform == RuntimePlatform.Android)
 		{
 			// Small Android screens get a taller virtual UI height so the layout fits.
-			if(Screen.width <= 320 && Screen.height <= 480)
+			if(Screen.width <= 480 && Screen.height <= 320)
 			{
 				var gameState = GameObject.FindGameObjectWithTag("GameState");
 				var gameStateUIRoot = gameState.GetComponent<UIRoot>();
@@ -43,7 +43,7 @@ public class GameState : MonoBehaviour {
 		// 余りスペースを黒に
 		if(Application.platform == RuntimePlatform.Android)
 		{
-			if(Screen.width <= 320 && Screen.height <= 480)
+			if(Screen.width <= 480 && Screen.height <= 320)
 			{
 				var bg = NGUITools.AddChild(gameObject, Resources.Load ("UI/DotPanel") as GameObject);
 				var bgSprite = bg.GetComponent<UISprite>();

@@ -33,6 +33,18 @@ public class TitleTests
 	}
 
 	[Fact]
+	public void SmallLandscapeScreenGetsTheTallerUIHeight()
+	{
+		using (var s = new Session(Session.PlayedSave(), "screen=480x320"))
+		{
+			s.Do("wait 1");
+			Assert.Contains(("WindowState/Windows/Title/ItemButton", 173, 88, "btn_item"), s.Show());
+			s.Do("click StartButton", "wait 2.6");
+			Assert.True(s.Shows("dot"));
+		}
+	}
+
+	[Fact]
 	public void OldSavesAreUpgradedOnce()
 	{
 		using (var s = new Session(OldSave("")))
