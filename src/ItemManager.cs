@@ -59,6 +59,9 @@ public class ItemManager : MonoBehaviour {
 		if(!_itemIconDisplay) {
 			_itemIconDisplay = GameObject.Find("ItemIcon").GetComponent<ItemIconDisplay>();
 		}
+		if(_itemList == null) {
+			Start();
+		}
 		// Only the three timed items use the circle effect; life and defense are instant or last
 		// until used.
 		if(num == 0 || num == 1 || num == 2) {
