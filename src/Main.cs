@@ -40,17 +40,16 @@ public class Main : MonoBehaviour {
 		// Leftover score, combo and item managers from a previous round are destroyed so the fresh
 		// ones added below start from default state.
 		if(_gameCore.GetComponent<ScoreManager>())
-			Destroy(_gameCore.GetComponent<ScoreManager>());
+			DestroyImmediate(_gameCore.GetComponent<ScoreManager>());
 		if(_gameCore.GetComponent<ComboManager>())
-			Destroy(_gameCore.GetComponent<ComboManager>());
+			DestroyImmediate(_gameCore.GetComponent<ComboManager>());
 		if(_gameCore.GetComponent<ItemManager>())
-			Destroy(_gameCore.GetComponent<ItemManager>());
+			DestroyImmediate(_gameCore.GetComponent<ItemManager>());
 		_gameResourcesManager = _gameCore.GetComponent<GameResourcesManager>();
 		// GameResourceの初期化
 		_gameResourcesManager.Init();
 		
-		// These are added after the Destroy calls, but Destroy only takes effect at end of frame,
-		// so for this frame GetComponent may still return the old instance.
+		// The old ones are already gone, so GetComponent returns these new instances from here on.
 		_gameCore.AddComponent<ScoreManager>();
 		_gameCore.AddComponent<ComboManager>();
 		_gameCore.AddComponent<ItemManager>();

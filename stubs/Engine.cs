@@ -26,6 +26,7 @@ namespace UnityEngine
 
 		public static void Destroy(Object obj) { Engine.Destroy(obj, 0f); }
 		public static void Destroy(Object obj, float t) { Engine.Destroy(obj, t); }
+		public static void DestroyImmediate(Object obj) { Engine.Kill(obj); }
 		public static Object Instantiate(Object original) { return Engine.Clone((GameObject)original, null); }
 		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation)
 		{
@@ -273,7 +274,7 @@ namespace UnityEngine
 			else doomed.Add(obj);
 		}
 
-		static void Kill(Object o)
+		internal static void Kill(Object o)
 		{
 			if (o.destroyed || o is Transform) return;
 			var g = o as GameObject;
