@@ -62,13 +62,13 @@ public class ItemWindow : UIItemCreator
 		// through ChangeItemState.
 		if(uData.ItemList[3] == 0)
 		{
-			CreateUIItem("UI/Lock", new Vector3(-465, -70, 0), UIType.Sprite, "item_lock_icon", "", 1);
+			CreateUIItem("UI/Lock", new Vector3(-465, -70, 0), UIType.Sprite, "item_lock_icon", "", 1).name = "GariLock";
 		}
 		tempGari.transform.tag = "ItemGari";
 		GameObject tempOcha = CreateUIItem("UI/Item", new Vector3(-280, -190, 0), UIType.Button, "item_ocha", "OnItemOchaPressed", 0);
 		if(uData.ItemList[4] == 0)
 		{
-			CreateUIItem("UI/Lock", new Vector3(-465, -160, 0), UIType.Sprite, "item_lock_icon", "", 1);
+			CreateUIItem("UI/Lock", new Vector3(-465, -160, 0), UIType.Sprite, "item_lock_icon", "", 1).name = "OchaLock";
 		}
 		tempOcha.transform.tag = "ItemOcha";
 		
@@ -83,11 +83,11 @@ public class ItemWindow : UIItemCreator
 		OnItemHashiPressed();
 	}
 	
-	private void ChangeItemState(string tag)
+	private void ChangeItemState(string lockName)
 	{
-		// This finds a single object carrying the tag and destroys it. If no object has the tag,
+		// This finds the lock icon of that name and destroys it. If no object has the name,
 		// Destroy receives null.
-		GameObject temp = GameObject.FindGameObjectWithTag(tag);
+		GameObject temp = GameObject.Find(lockName);
 		Destroy(temp);
 	}
 	
@@ -192,7 +192,7 @@ public class ItemWindow : UIItemCreator
 				uData.ItemList[(int)type] = 1;
 				uData.ItemPurchaseList[(int)type] = true;
 				// This removes the lock icon shown on the item list.
-				ChangeItemState("lock");
+				ChangeItemState("GariLock");
 
 				CreateItemDescription("item_description_gari", type);
 			}
@@ -206,7 +206,7 @@ public class ItemWindow : UIItemCreator
 				uData.Coin -= iParam.OcyaUnlockPoint;
 				uData.ItemList[(int)type] = 1;
 				uData.ItemPurchaseList[(int)type] = true;
-				ChangeItemState("lock");
+				ChangeItemState("OchaLock");
 
 				CreateItemDescription("item_description_ocha", type);
 			}

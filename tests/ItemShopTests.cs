@@ -64,6 +64,19 @@ public class ItemShopTests
 	}
 
 	[Fact]
+	public void UnlockingTeaRemovesTeasOwnLock()
+	{
+		using (var s = Shop())
+		{
+			var gari = s.Show().Find(o => o.sprite == "item_gari");
+			s.Tap("item_ocha");
+			s.Tap("item_menu_buy");
+			var left = Assert.Single(s.Show().FindAll(o => o.sprite == "item_lock_icon"));
+			Assert.InRange(left.y, gari.y - 45, gari.y + 45);
+		}
+	}
+
+	[Fact]
 	public void TopLevelAndUnlockedItemsCannotBeBoughtAgain()
 	{
 		using (var s = Shop("5,0,0,0,1", 99999))
