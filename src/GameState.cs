@@ -71,14 +71,14 @@ public class GameState : MonoBehaviour {
 	// ゲーム中の状態遷移
     public void ChangeGameState(string windowName){
 		// The new window is created before the old one is destroyed, so the screen never goes
-		// empty; finding the old one by name relies on names staying unique.
+		// empty; the old one is found by name before the new one takes a name.
 		var window = NGUITools.AddChild(gameObject, Resources.Load("Window/Game/" + windowName) as GameObject);
 		
 		window.transform.parent = gameObject.transform;
 		window.transform.localPosition = new Vector3(0, 0, 200);
+		DestroyGameState();
 		window.name = windowName;
 		
-		DestroyGameState();
 		_beforeStateName = windowName;
     }
 	
