@@ -136,7 +136,7 @@ public class Generator : MonoBehaviour
 			return -1;
 		}
 		
-		float _rand = Mathf.Floor (UnityEngine.Random.Range (0, 1.0f) * max);
+		float _rand = Mathf.Min (Mathf.Floor (UnityEngine.Random.Range (0, 1.0f) * max), max - 1);
 		
 		float total = 0;
 		int maxIndex;

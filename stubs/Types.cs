@@ -46,6 +46,18 @@ namespace UnityEngine
 			Quaternion qx = Axis(x, 1, 0, 0), qy = Axis(y, 0, 1, 0), qz = Axis(z, 0, 0, 1);
 			return qy * qx * qz;
 		}
+		/// <summary>The x, y and z degrees (0 to 360) that Euler turns back into this rotation.</summary>
+		public Vector3 eulerAngles
+		{
+			get
+			{
+				double ex = Math.Asin(Math.Max(-1, Math.Min(1, 2 * (w * x - y * z))));
+				double ey = Math.Atan2(2 * (x * z + w * y), 1 - 2 * (x * x + y * y));
+				double ez = Math.Atan2(2 * (x * y + w * z), 1 - 2 * (x * x + z * z));
+				return new Vector3(Degrees(ex), Degrees(ey), Degrees(ez));
+			}
+		}
+		static float Degrees(double radians) { return (float)((radians * 180 / Math.PI + 360) % 360); }
 		static Quaternion Axis(float degrees, float ax, float ay, float az)
 		{
 			float h = degrees * Mathf.Deg2Rad / 2, s = Mathf.Sin(h);
@@ -82,6 +94,7 @@ namespace UnityEngine
 		public static float Cos(float f) { return (float)Math.Cos(f); }
 		public static float Atan2(float y, float x) { return (float)Math.Atan2(y, x); }
 		public static float Floor(float f) { return (float)Math.Floor(f); }
+		public static float Min(float a, float b) { return Math.Min(a, b); }
 		public static float Abs(float f) { return Math.Abs(f); }
 		public static float Clamp01(float f) { return f < 0 ? 0 : f > 1 ? 1 : f; }
 	}
