@@ -20,7 +20,7 @@ public class ItemMoveRoll : MonoBehaviour {
 		}
 		
 		roll = roll + zroll;
-		transform.rotation = Quaternion.Euler(transform.rotation.x,transform.rotation.y,roll);
+		transform.rotation = Quaternion.Euler(transform.rotation.eulerAngles.x,transform.rotation.eulerAngles.y,roll);
 		
 	}
 }

@@ -80,10 +80,10 @@ public class SusiMove : MonoBehaviour {
 		// Moving right turns 180 degrees about y to mirror the sprite, moving left turns back to
 		// 0, and no change in x keeps the facing.
 		if(beforeX < transform.localPosition.x){
-			gameObject.transform.rotation = Quaternion.Euler(gameObject.transform.rotation.x,180,gameObject.transform.rotation.z);
+			gameObject.transform.rotation = Quaternion.Euler(gameObject.transform.rotation.eulerAngles.x,180,gameObject.transform.rotation.eulerAngles.z);
 		}
 		else if(beforeX > transform.localPosition.x){
-			gameObject.transform.rotation = Quaternion.Euler(gameObject.transform.rotation.x,0,gameObject.transform.rotation.z);
+			gameObject.transform.rotation = Quaternion.Euler(gameObject.transform.rotation.eulerAngles.x,0,gameObject.transform.rotation.eulerAngles.z);
 		}
 		
 		beforeX = transform.localPosition.x;

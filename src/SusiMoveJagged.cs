@@ -100,10 +100,10 @@ public class SusiMoveJagged : MonoBehaviour {
 		}
 		
 		if(beforeX < transform.localPosition.x){
-			gameObject.transform.rotation = Quaternion.Euler(gameObject.transform.rotation.x,180,gameObject.transform.rotation.z);
+			gameObject.transform.rotation = Quaternion.Euler(gameObject.transform.rotation.eulerAngles.x,180,gameObject.transform.rotation.eulerAngles.z);
 		}
 		else if(beforeX > transform.localPosition.x){
-			gameObject.transform.rotation = Quaternion.Euler(gameObject.transform.rotation.x,0,gameObject.transform.rotation.z);
+			gameObject.transform.rotation = Quaternion.Euler(gameObject.transform.rotation.eulerAngles.x,0,gameObject.transform.rotation.eulerAngles.z);
 		}
 		
 		beforeX = transform.localPosition.x;
