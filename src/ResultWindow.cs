@@ -531,7 +531,7 @@ public class ResultWindow : UIItemCreator
 				}
 			}
 		}
-		else if ( isWallPostDone )													// Wall Post後のボーナスコイン増加処理
+		else if ( isWallPostDone && resultWindowAnimationFinished )					// Wall Post後のボーナスコイン増加処理
 		{
 			isWallPostDone = false;
 			
