@@ -35,8 +35,8 @@ public class SpeedUpDisplay : MonoBehaviour {
 	// Update is called once per frame
 	void Update () {
 		// nextTime grows by a fixed step, so a long frame covering two thresholds raises the level
-		// once per frame. The level has no cap here.
-		if(nextTime < TimeKeeper.elapsed) {
+		// once per frame. The level stops at maxLevel, the last banner.
+		if(nextTime < TimeKeeper.elapsed && level < maxLevel) {
 			level++;
 			Debug.Log("Level UP!!!" + level);
 			_imageSprite.spriteName = "LevelUp" + level;
