@@ -395,6 +395,7 @@ public class ItemWindow : UIItemCreator
 		}
 		
 		// These tags let the next call to this method find and remove these objects.
+		description.transform.tag  = "ItemDescription";
 		temp.transform.tag         = "ItemDescription";
 		tempLevelBar.transform.tag = "ItemDescription";
 		tempBuy.transform.tag      = "ItemDescription";
@@ -500,6 +501,7 @@ public class ItemWindow : UIItemCreator
 			displayScore(iParam.OcyaUnlockPoint.ToString(), new Vector3(30, -25, 0), UIItemCreator.ScoreType.ItemUpPoint);
 		}
 		
+		description.transform.tag  = "ItemDescription";
 		temp.transform.tag         = "ItemDescription";
 		tempLevelBar.transform.tag = "ItemDescription";
 		tempBuy.transform.tag      = "ItemDescription";
