@@ -170,7 +170,7 @@ public class Generator : MonoBehaviour
 			SusiCore susiCore = ob.GetComponent<SusiCore> ();
 			
 			// The index picks the sprite, the type and the mover. Speed values are a base minus
-			// the row's speedup; cases without a constant write the same number inline.
+			// the row's speedup.
 			switch (random) {
 			case 0:
 				ob.name = "Susi";
@@ -178,7 +178,7 @@ public class Generator : MonoBehaviour
 				susiCore.SetCharaType (0);
 				ob.AddComponent<SusiMove> ();
 				SusiMove maguroSU_susiMove = ob.GetComponent<SusiMove> ();
-				maguroSU_susiMove.SetPoint (appearPoints [pointRand, 0], appearPoints [pointRand, 1], 5f - _charaSpeedup);
+				maguroSU_susiMove.SetPoint (appearPoints [pointRand, 0], appearPoints [pointRand, 1], BASE_SPEED_MAGURO - _charaSpeedup);
 				break;
 			case 1:
 				ob.name = "Wasabi";
@@ -200,7 +200,7 @@ public class Generator : MonoBehaviour
 					objectTracer.Tracer (ob, -20, 0);
 					wasabiTarget = true;
 				}
-				wasaSU_susiMove.SetPoint (appearPoints [pointRand, 0], appearPoints [pointRand, 1], 4.2f - _charaSpeedup);
+				wasaSU_susiMove.SetPoint (appearPoints [pointRand, 0], appearPoints [pointRand, 1], BASE_SPEED_WASABI - _charaSpeedup);
 				break;
 			case 2:
 				ob.name = "Susi";
@@ -208,7 +208,7 @@ public class Generator : MonoBehaviour
 				susiCore.SetCharaType (2);
 				ob.AddComponent<SusiMove> ();
 				SusiMove tamaSU_susiMove = ob.GetComponent<SusiMove> ();
-				tamaSU_susiMove.SetPoint (appearPoints [pointRand, 0], appearPoints [pointRand, 1], 5f - _charaSpeedup);
+				tamaSU_susiMove.SetPoint (appearPoints [pointRand, 0], appearPoints [pointRand, 1], BASE_SPEED_TAMAGO - _charaSpeedup);
 				break;
 			case 3:
 				ob.name = "Susi";
@@ -224,7 +224,7 @@ public class Generator : MonoBehaviour
 				susiCore.SetCharaType (4);
 				ob.AddComponent<SusiMove> ();
 				SusiMove anaSU_susiMove = ob.GetComponent<SusiMove> ();
-				anaSU_susiMove.SetPoint (appearPoints [pointRand, 0], appearPoints [pointRand, 1], 4.2f - _charaSpeedup);
+				anaSU_susiMove.SetPoint (appearPoints [pointRand, 0], appearPoints [pointRand, 1], BASE_SPEED_ANAGO - _charaSpeedup);
 				break;
 			case 5:
 				ob.name = "Susi";
@@ -240,7 +240,7 @@ public class Generator : MonoBehaviour
 				susiCore.SetCharaType (6);
 				ob.AddComponent<SusiMove> ();
 				SusiMove kaniSU_susiMove = ob.GetComponent<SusiMove> ();
-				kaniSU_susiMove.SetPoint (appearPoints [pointRand, 0], appearPoints [pointRand, 1], 4 - _charaSpeedup);
+				kaniSU_susiMove.SetPoint (appearPoints [pointRand, 0], appearPoints [pointRand, 1], BASE_SPEED_KANI - _charaSpeedup);
 				break;
 			case 7:
 				ob.name = "Susi";

@@ -156,7 +156,7 @@ public class ItemGenerator : MonoBehaviour
 		ob.AddComponent<ItemMove> ();
 		ItemMove itemMove = ob.GetComponent<ItemMove> ();
 		//スプライトが小さいためスピードも。キャラは遅めに
-		itemMove.SetPoint (appearPoints [pointRand, 0], appearPoints [pointRand, 1], 5f);
+		itemMove.SetPoint (appearPoints [pointRand, 0], appearPoints [pointRand, 1], BASE_SPEED);
 	}
 	
 	/// <summary>

@@ -129,7 +129,7 @@ public class ItemGeneratorPurchase : MonoBehaviour
 		}
 		ob.AddComponent<ItemMove> ();	//移動
 		ItemMove itemMove = ob.GetComponent<ItemMove> ();
-		itemMove.SetPoint (appearPoints [pointRand, 0], appearPoints [pointRand, 1], 5f); //スプライトが小さいためスピードも。キャラは遅めに
+		itemMove.SetPoint (appearPoints [pointRand, 0], appearPoints [pointRand, 1], BASE_SPEED); //スプライトが小さいためスピードも。キャラは遅めに
 
 		//出現済み表記にするためbool配列
 		_userData.ItemPurchaseList [num] = false;
