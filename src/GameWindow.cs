@@ -11,7 +11,7 @@ public class GameWindow : MonoBehaviour {
 	void Awake()
 	{
 		// ローディング生成
-		var loading = NGUITools.AddChild(gameObject, Resources.Load("Game/Loading") as GameObject);
+		NGUITools.AddChild(gameObject, Resources.Load("Game/Loading") as GameObject);
 	}
 	
 	void Start () {

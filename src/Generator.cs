@@ -284,8 +284,7 @@ public class Generator : MonoBehaviour
 		// Reloads the current row every frame and moves on one row once the next row's time has
 		// passed. The last row then stays in effect.
 		if (_dataIndex < _gameData.Count) {
-			object[] itemData = new object[14];
-			itemData = (object[])_gameData [_dataIndex];
+			object[] itemData = (object[])_gameData [_dataIndex];
 			
 			// Convert of the missing ratio slots, which are null, gives 0, so kinds outside this
 			// file never win.
@@ -307,8 +306,7 @@ public class Generator : MonoBehaviour
 			_charaRatio [8] = Convert.ToSingle (itemData [13]);						//ootoro
 			
 			if (_dataIndex < (_gameData.Count - 1)) {
-				object[] nextData = new object[14];
-				nextData = (object[])_gameData [_dataIndex + 1];
+				object[] nextData = (object[])_gameData [_dataIndex + 1];
 				if ((Convert.ToSingle (nextData [0]) < TimeKeeper.elapsed)) {
 					_dataIndex++;
 				}

@@ -212,8 +212,7 @@ public class ItemGenerator : MonoBehaviour
 	void SetData ()
 	{
 		if (_dataIndex < _itemData.Count) {
-			object[] itemData = new object[6];
-			itemData = (object[])_itemData [_dataIndex];
+			object[] itemData = (object[])_itemData [_dataIndex];
 			
 			_incidenceTime = Convert.ToSingle (itemData [0]);
 			if (_createTime != _incidenceTime) {
@@ -222,8 +221,7 @@ public class ItemGenerator : MonoBehaviour
 			}
 			
 			if (_dataIndex < (_itemData.Count - 1)) {
-				object[] nextData = new object[1];
-				nextData = (object[])_itemData [_dataIndex + 1];
+				object[] nextData = (object[])_itemData [_dataIndex + 1];
 				// Unlike Generator, this uses <=, so a row moves on as soon as its time is
 				// reached.
 				if (Convert.ToSingle (nextData [0]) <= TimeKeeper.elapsed) {

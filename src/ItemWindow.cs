@@ -87,8 +87,7 @@ public class ItemWindow : UIItemCreator
 	{
 		// This finds the lock icon of that name and destroys it. If no object has the name,
 		// Destroy receives null.
-		GameObject temp = GameObject.Find(lockName);
-		Destroy(temp);
+		Destroy(GameObject.Find(lockName));
 	}
 	
 	//itemウィンドウからタイトルに戻る処理

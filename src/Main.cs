@@ -246,7 +246,7 @@ public class Main : MonoBehaviour {
 	
 	// ポーズオブジェクトの生成
 	public void OpenPauseWindow() {
-		var Pause = NGUITools.AddChild(_gameStateObject, Resources.Load("Window/Game/Pause") as GameObject);
+		NGUITools.AddChild(_gameStateObject, Resources.Load("Window/Game/Pause") as GameObject);
 	}
 	
 	// ゲーム終了

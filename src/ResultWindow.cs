@@ -435,12 +435,12 @@ public class ResultWindow : UIItemCreator
 	void gameReviewPopups()
 	{
 		if(uData.PlayCount == 3 ){
-			GameObject cup = NGUITools.AddChild(gameObject, Resources.Load("UI/ItemTutorial") as GameObject);
+			NGUITools.AddChild(gameObject, Resources.Load("UI/ItemTutorial") as GameObject);
 			Google.analytics.logPageView("/Play3");
 		}
 		
 		if ( !uData.Review && (5 <= uData.PlayCount && uData.PlayCount % 5 == 0) ) {
-			GameObject rev = NGUITools.AddChild(gameObject, Resources.Load("Game/Review") as GameObject);
+			NGUITools.AddChild(gameObject, Resources.Load("Game/Review") as GameObject);
 		}
 	}
 	

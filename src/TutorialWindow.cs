@@ -83,7 +83,7 @@ public class TutorialWindow : MonoBehaviour
         yield return StartCoroutine(MyWaitFunction(2.5f));
 
         // 食べて楽しんじゃおう。
-        GameObject slide5 = AddSlide("slide05", new Vector3(0, -140, 0), new Vector3(200, -140, 0), 1, 1);
+        AddSlide("slide05", new Vector3(0, -140, 0), new Vector3(200, -140, 0), 1, 1);
 
         // The screen tap skips only after the last slide is added; before that only the skip
         // button works and is logged.
