@@ -136,7 +136,7 @@ public class AppManager : MonoBehaviour {
 		_userData.LoadSoundOption ();
 
 		//ウィンドウを生成する
-		GameObject window = Instantiate (Resources.Load ("WindowState")as GameObject) as GameObject;
+		GameObject window = Instantiate (Resources.Load ("WindowState")) as GameObject;
 		window.name = "WindowState";
 
 		if (Application.platform == RuntimePlatform.Android) {

@@ -368,7 +368,7 @@ public class ResultWindow : UIItemCreator
 			if (Swarm.isInitialized() && !Swarm.isLoggedIn()) {
 				// Do nothing
 			} else {
-				SwarmLeaderboard.submitScore(AppManager.leaderboardId, (float)sManager.Score);
+				SwarmLeaderboard.submitScore(AppManager.leaderboardId, sManager.Score);
 			}
 			
 			// Add Event Log

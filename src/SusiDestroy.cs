@@ -167,7 +167,7 @@ public class SusiDestroy : MonoBehaviour {
 		
 		int top = AppManager.UIHeight;
 		// Half the screen width in UI units; e.g. 960x640 with UIHeight 640 gives 480.
-		int right = (int)(Screen.width * AppManager.UIHeight / Screen.height) / 2;
+		int right = Screen.width * AppManager.UIHeight / Screen.height / 2;
 		
 		// Top and bottom are tested first, so a corner exit marks the top or bottom edge; the
 		// marker is clamped to the edge it crossed.
