@@ -36,7 +36,7 @@ public class GalleryWindow : UIItemCreator
 	private bool isGalleryDescriptionLocked;
 	
 	//ファンページリンク
-	private string facebookFunPageLink = "http://fanpage.example/pages/game";
+	private string facebookFanPageLink = "http://fanpage.example/pages/game";
 
 	/// <summary>
 	/// Needs scene objects "WindowState" and "AppManager". UserData and SoundManager must both sit
@@ -214,7 +214,7 @@ public class GalleryWindow : UIItemCreator
 		//Googleアナリティクス
 		Google.analytics.logEvent ("Menu", "Gallery", "FacebookTap");
 
-		Application.OpenURL (facebookFunPageLink);
+		Application.OpenURL (facebookFanPageLink);
 	}
 	
 	
@@ -242,7 +242,7 @@ public class GalleryWindow : UIItemCreator
 		if(uData.Gallery[(int)GalleryCharacter.Maguro] && isGalleryDescriptionLocked != true)
 		{
 			soManager.PlaySE ("03_button1");
-			CreateGalleryItemDescrition ("gallery_desc_base", 
+			CreateGalleryItemDescription ("gallery_desc_base", 
 			                             "gallery_001maguro_pic",
 			                             "gallery_001maguro_desc");
 			isGalleryDescriptionLocked = true;
@@ -254,7 +254,7 @@ public class GalleryWindow : UIItemCreator
 		if(uData.Gallery[(int)GalleryCharacter.Wasabi] && isGalleryDescriptionLocked != true)
 		{
 			soManager.PlaySE ("03_button1");
-			CreateGalleryItemDescrition ("gallery_desc_base",
+			CreateGalleryItemDescription ("gallery_desc_base",
 			                             "gallery_002wasabi_pic",
 			                             "gallery_002wasabi_desc");
 			isGalleryDescriptionLocked = true;
@@ -266,7 +266,7 @@ public class GalleryWindow : UIItemCreator
 		if(uData.Gallery[(int)GalleryCharacter.Tamago] && isGalleryDescriptionLocked != true)
 		{
 			soManager.PlaySE ("03_button1");
-			CreateGalleryItemDescrition ("gallery_desc_base",
+			CreateGalleryItemDescription ("gallery_desc_base",
 			                             "gallery_003tamago_pic",
 			                             "gallery_003tamago_desc");
 			isGalleryDescriptionLocked = true;
@@ -278,7 +278,7 @@ public class GalleryWindow : UIItemCreator
 		if(uData.Gallery[(int)GalleryCharacter.Ebi] && isGalleryDescriptionLocked != true)
 		{
 			soManager.PlaySE ("03_button1");
-			CreateGalleryItemDescrition ("gallery_desc_base",
+			CreateGalleryItemDescription ("gallery_desc_base",
 			                             "gallery_004ebi_pic",
 			                             "gallery_004ebi_desc");
 			isGalleryDescriptionLocked = true;
@@ -290,7 +290,7 @@ public class GalleryWindow : UIItemCreator
 		if(uData.Gallery[(int)GalleryCharacter.Anago] && isGalleryDescriptionLocked != true)
 		{
 			soManager.PlaySE ("03_button1");
-			CreateGalleryItemDescrition ("gallery_desc_base",
+			CreateGalleryItemDescription ("gallery_desc_base",
 			                             "gallery_005anago_pic",
 			                             "gallery_005anago_desc");
 			isGalleryDescriptionLocked = true;
@@ -302,7 +302,7 @@ public class GalleryWindow : UIItemCreator
 		if(uData.Gallery[(int)GalleryCharacter.Salmon] && isGalleryDescriptionLocked != true)
 		{
 			soManager.PlaySE ("03_button1");
-			CreateGalleryItemDescrition ("gallery_desc_base",
+			CreateGalleryItemDescription ("gallery_desc_base",
 			                             "gallery_006salmon_pic",
 			                             "gallery_006salmon_desc");
 			isGalleryDescriptionLocked = true;
@@ -314,7 +314,7 @@ public class GalleryWindow : UIItemCreator
 		if(uData.Gallery[(int)GalleryCharacter.Kani] && isGalleryDescriptionLocked != true)
 		{
 			soManager.PlaySE ("03_button1");
-			CreateGalleryItemDescrition ("gallery_desc_base",
+			CreateGalleryItemDescription ("gallery_desc_base",
 			                             "gallery_007kani_pic",
 			                             "gallery_007kani_desc");
 			isGalleryDescriptionLocked = true;
@@ -326,7 +326,7 @@ public class GalleryWindow : UIItemCreator
 		if(uData.Gallery[(int)GalleryCharacter.Ikura] && isGalleryDescriptionLocked != true)
 		{
 			soManager.PlaySE ("03_button1");
-			CreateGalleryItemDescrition ("gallery_desc_base", 
+			CreateGalleryItemDescription ("gallery_desc_base", 
 			                             "gallery_008ikura_pic",
 			                             "gallery_008ikura_desc");
 			isGalleryDescriptionLocked = true;
@@ -338,7 +338,7 @@ public class GalleryWindow : UIItemCreator
 		if(uData.Gallery[(int)GalleryCharacter.Toro] && isGalleryDescriptionLocked != true)
 		{
 			soManager.PlaySE ("03_button1");
-			CreateGalleryItemDescrition ("gallery_desc_base", 
+			CreateGalleryItemDescription ("gallery_desc_base", 
 			                             "gallery_009toro_pic",	
 			                             "gallery_009toro_desc");	
 			isGalleryDescriptionLocked = true;
@@ -349,7 +349,7 @@ public class GalleryWindow : UIItemCreator
 	{
 		//ギャラリーの描写を破壊して、閉じる
 		GameObject description = GameObject.FindGameObjectWithTag ("GalleryItemDescription");
-		// Finds the panel by the tag set in CreateGalleryItemDescrition. Destroying the base also
+		// Finds the panel by the tag set in CreateGalleryItemDescription. Destroying the base also
 		// removes the child picture, text and close button.
 		Destroy (description);	
 		// The flag is cleared so another character can be opened next.
@@ -358,13 +358,13 @@ public class GalleryWindow : UIItemCreator
 	}
 	
 	//ギャラリー描写作成	
-	private void CreateGalleryItemDescrition (string baseImageName,
-	                                       	  string sushiCharecterImage,
-	                                       	  string sushiCharecterDescription)
+	private void CreateGalleryItemDescription (string baseImageName,
+	                                       	  string sushiCharacterImage,
+	                                       	  string sushiCharacterDescription)
 	{
 		GameObject descBase = this.CreateUIItem ("UI/GalleryDesc", new Vector3(0, -25, 0), UIItemCreator.UIType.Sprite, baseImageName, string.Empty, 2);
-		GameObject cha = this.CreateUIItem ("UI/GalleryDesc", new Vector3(-120, -10, 0), UIItemCreator.UIType.Sprite, sushiCharecterImage, string.Empty, 3);
-		GameObject desc = this.CreateUIItem ("UI/GalleryDesc", new Vector3(175, -20, 0), UIItemCreator.UIType.Sprite, sushiCharecterDescription, string.Empty, 3);
+		GameObject cha = this.CreateUIItem ("UI/GalleryDesc", new Vector3(-120, -10, 0), UIItemCreator.UIType.Sprite, sushiCharacterImage, string.Empty, 3);
+		GameObject desc = this.CreateUIItem ("UI/GalleryDesc", new Vector3(175, -20, 0), UIItemCreator.UIType.Sprite, sushiCharacterDescription, string.Empty, 3);
 		GameObject btnClose = this.CreateUIItem ("UI/CloseButton", new Vector3(305, 170, 0), UIItemCreator.UIType.Button, "btn_close", "OnCloseGalleryItemPopUp", 3);
 
 		// Parented to the base so one Destroy and one scale tween cover the whole panel.

@@ -174,11 +174,11 @@ public class ItemGenerator : MonoBehaviour
 		
 		//度数配列取り出す
 		int i = _itemList [_itemNum];//全部の値はそれぞれ1から
-		int[] ratioDate = _itemParam.ItemRatio (itemName);
+		int[] ratioData = _itemParam.ItemRatio (itemName);
 		
 		//度数が用意されてあるなら
-		if (ratioDate != null) {
-			total += ratioDate [i - 1];										//アイテムが持つ度数を最大値の要領に加算
+		if (ratioData != null) {
+			total += ratioData [i - 1];										//アイテムが持つ度数を最大値の要領に加算
 		}
 		
 		//度数がMAX以上ならば出現させたいなら

@@ -82,7 +82,7 @@ public class ItemGeneratorPurchase : MonoBehaviour
 			if (_createTime < TimeKeeper.elapsed) {
 				if (_count < _itemCount) {
 					//出現処理
-					GeneratoItem ((int)_numArray [_count]);
+					GenerateItem ((int)_numArray [_count]);
 					_count += 1;
 					// Once the last item is out, _createTime stays put and _count stops further
 					// spawns.
@@ -94,7 +94,7 @@ public class ItemGeneratorPurchase : MonoBehaviour
 		}
 	}
 
-	void GeneratoItem (int num)
+	void GenerateItem (int num)
 	{
 		//0-7を出力。出現座標
 		int pointRand = UnityEngine.Random.Range (0, 8);

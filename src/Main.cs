@@ -91,13 +91,13 @@ public class Main : MonoBehaviour {
 		{
 			var MainObject = GameObject.Find("Main");
 			
-			var toast = NGUITools.AddChild(MainObject, Resources.Load ("Test/ItemTest") as GameObject);
-			toast.name = "ItemTest";
+			var itemTest = NGUITools.AddChild(MainObject, Resources.Load ("Test/ItemTest") as GameObject);
+			itemTest.name = "ItemTest";
 			// Converts screen width into UI units at the fixed UI height, halves it for the right
 			// edge and insets 90.
 			float width = Screen.width*AppManager.UIHeight/Screen.height/2 - 90;
-			toast.transform.localPosition = new Vector3(width, 320, 0);
-			toast.transform.localScale = new Vector3(2, 2, 0);
+			itemTest.transform.localPosition = new Vector3(width, 320, 0);
+			itemTest.transform.localScale = new Vector3(2, 2, 0);
 		}
 		
 		Init();
@@ -119,8 +119,8 @@ public class Main : MonoBehaviour {
         }
 		
 		// エフェクトオブジェクトの削除
-		var EffectGenerator = GameObject.FindGameObjectsWithTag("Effect");
-        foreach(var obj in EffectGenerator) {
+		var effectObjs = GameObject.FindGameObjectsWithTag("Effect");
+        foreach(var obj in effectObjs) {
             Object.Destroy(obj.gameObject);
         }
 		
@@ -304,8 +304,8 @@ public class Main : MonoBehaviour {
 	void RemoveScene()
 	{
 		// 生成オブジェクトの削除
-		var Generator = GameObject.FindGameObjectsWithTag("Generator");
-        foreach(var obj in Generator) {
+		var generatorObjs = GameObject.FindGameObjectsWithTag("Generator");
+        foreach(var obj in generatorObjs) {
             Object.Destroy(obj.gameObject);
         }
 		

@@ -17,7 +17,7 @@ public class ResultWindow : UIItemCreator
 	Animation anim;
 	
 	// Toggle
-	bool isAninmationStarted;
+	bool isAnimationStarted;
 	bool isFinishScoreCounting;
 	bool resultWindowAnimationFinished;
 	bool isFinishCoinCounting;
@@ -59,7 +59,7 @@ public class ResultWindow : UIItemCreator
 		soManager = GameObject.Find("AppManager").GetComponent<SoundManager>();
 		
 		// フラグの初期化
-		isAninmationStarted = false;
+		isAnimationStarted = false;
 		isFinishScoreCounting = false;
 		isFinishCoinCounting = false;
 		isFinishBonusCounting = false;
@@ -358,7 +358,7 @@ public class ResultWindow : UIItemCreator
 		{
 			uData.HighScore = sManager.Score;
 			anim = CreateUIItem("Effect/HighScore", new Vector3(440, 170, 0), UIItemCreator.UIType.Sprite, "highscore_anim", string.Empty, 0).GetComponentInChildren<Animation>();
-			isAninmationStarted = true;
+			isAnimationStarted = true;
 			
 			// UserData保存
 			uData.SaveHighScore();
@@ -497,7 +497,7 @@ public class ResultWindow : UIItemCreator
 			SaveScoreData();
 			resultWindowAnimationFinished = true;
 		}
-		else if (isAninmationStarted)												// ハイスコアアニメーションが開始された場合
+		else if (isAnimationStarted)												// ハイスコアアニメーションが開始された場合
 		{
 			if (!anim.isPlaying && !isTimeToPopUp)									// HighScoreテキスト＋アニメーションが再生終了した場合
 			{
@@ -514,7 +514,7 @@ public class ResultWindow : UIItemCreator
 				// ポップアップ後に終了
 				if (popupCount >= 40)												// 最後にポップアップ
 				{
-					isAninmationStarted = false;
+					isAnimationStarted = false;
 					popupCount = 0;
 					
 					gameReviewPopups();

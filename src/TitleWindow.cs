@@ -21,12 +21,12 @@ public class TitleWindow : UIItemCreator
 		AdMobAndroid.hideBanner(true);
 		
 		// Swarm
-		GameObject obj = NGUITools.AddChild(gameObject, Resources.Load("UI/SwarmIcon") as GameObject);
-		obj.transform.localPosition = new Vector3(360, -54, -100);
-		obj.AddComponent<UIButtonMessage>();
+		GameObject swarmIcon = NGUITools.AddChild(gameObject, Resources.Load("UI/SwarmIcon") as GameObject);
+		swarmIcon.transform.localPosition = new Vector3(360, -54, -100);
+		swarmIcon.AddComponent<UIButtonMessage>();
         
         // ButtonMessageにイベントを登録する
-        UIButtonMessage buttonMessage = obj.GetComponent<UIButtonMessage>();
+        UIButtonMessage buttonMessage = swarmIcon.GetComponent<UIButtonMessage>();
         buttonMessage.target = gameObject;
         buttonMessage.functionName = "ShowSwarm";
 		
@@ -37,16 +37,16 @@ public class TitleWindow : UIItemCreator
 		_userData = GameObject.Find("AppManager").GetComponent<UserData>();
 
 		// SoundButton
-		GameObject obj2 = NGUITools.AddChild(gameObject, Resources.Load("UI/SoundButton") as GameObject);
-		obj2.transform.localPosition = new Vector3(-360, -279, -10);
+		GameObject soundButton = NGUITools.AddChild(gameObject, Resources.Load("UI/SoundButton") as GameObject);
+		soundButton.transform.localPosition = new Vector3(-360, -279, -10);
 
 		// StoryButton
-		GameObject obj3 = NGUITools.AddChild(gameObject, Resources.Load("UI/StoryButton") as GameObject);
-		obj3.transform.localPosition = new Vector3(-209, -277, -10);
-		obj3.AddComponent<UIButtonMessage>();
+		GameObject storyButton = NGUITools.AddChild(gameObject, Resources.Load("UI/StoryButton") as GameObject);
+		storyButton.transform.localPosition = new Vector3(-209, -277, -10);
+		storyButton.AddComponent<UIButtonMessage>();
         
         // ButtonMessageにイベントを登録する
-        UIButtonMessage buttonMessage2 = obj3.GetComponent<UIButtonMessage>();
+        UIButtonMessage buttonMessage2 = storyButton.GetComponent<UIButtonMessage>();
         buttonMessage2.target = gameObject;
         buttonMessage2.functionName = "OnStoryButton";
 
@@ -101,26 +101,26 @@ public class TitleWindow : UIItemCreator
 			userData.SaveBonusCount();
 			
 			// Instantiate
-			GameObject cup = NGUITools.AddChild(gameObject, Resources.Load("UI/Bonus") as GameObject);
-			BonusDisplay obj = cup.GetComponent<BonusDisplay>();
+			GameObject bonus = NGUITools.AddChild(gameObject, Resources.Load("UI/Bonus") as GameObject);
+			BonusDisplay bonusDisplay = bonus.GetComponent<BonusDisplay>();
 			
 			// BonusDisplayAnimation
-			obj.SetDateNum( userData.BonusCount );
+			bonusDisplay.SetDateNum( userData.BonusCount );
 			
 			if(thisDay == System.DateTime.Parse(userData.StartDate).AddDays(6)){ //最終日
-				obj.SetSprite( "congratulations" );
+				bonusDisplay.SetSprite( "congratulations" );
 				_userData.Coin = _userData.Coin + 1000;
 				_userData.SaveCoin();
 			
 			} else if(thisDay == System.DateTime.Parse(userData.StartDate)){ //初日
 				_userData.Coin = _userData.Coin + 200;//.... 200
 				_userData.SaveCoin();
-				obj.SetSprite( "dailybonus" );
+				bonusDisplay.SetSprite( "dailybonus" );
 				
 			} else {	// その他の日
 				_userData.Coin = _userData.Coin + 500;//.... 500
 				_userData.SaveCoin();
-				obj.SetSprite( "dailybonus" );
+				bonusDisplay.SetSprite( "dailybonus" );
 
 			}
 			
